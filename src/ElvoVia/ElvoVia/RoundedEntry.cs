@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace ElvoVia
+{
+    // Its rounded look is each platform's renderer's.
+    public class RoundedEntry : Entry
+    {
+    }
+}
