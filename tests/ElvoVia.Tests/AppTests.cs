@@ -116,7 +116,7 @@ namespace ElvoVia.Tests
 
             WaitFor(() => Output.Contains("alert: Application Update: There is an update available, Please update. [Ok, Cancel]"));
             Do("press Ok");
-            Assert.Contains("open: " + PlayStore, Output);
+            WaitFor(() => Output.Contains("open: " + PlayStore));
         }
 
         [Fact]
