@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -32,8 +31,6 @@ namespace ElvoVia.Tests
             server?.Stop();
             Console.SetOut(console);
         }
-
-        static Page Top => Application.Current.MainPage.Navigation.ModalStack.LastOrDefault() ?? Application.Current.MainPage;
 
         string Output
         {
@@ -81,7 +78,7 @@ namespace ElvoVia.Tests
         {
             Start();
 
-            Assert.IsType<Home>(Top);
+            Assert.IsType<Home>(Program.Top);
             Assert.Contains("orientation: landscape", Output);
         }
 
@@ -103,7 +100,7 @@ namespace ElvoVia.Tests
                 Assert.Contains("player: Playing " + Stream, Output);
                 Assert.Contains("player: Stopped " + Stream, Output);
                 Assert.Contains("ad: interstitial", Output);
-                Assert.IsType<Home>(Top);
+                Assert.IsType<Home>(Program.Top);
                 output.GetStringBuilder().Clear();
             }
         }
@@ -126,7 +123,7 @@ namespace ElvoVia.Tests
             Start();
 
             OpenTv();
-            WaitFor(() => Output.Contains("error: Link Temporarily Not Available!") && Top is Home);
+            WaitFor(() => Output.Contains("error: Link Temporarily Not Available!") && Program.Top is Home);
         }
 
         [Fact]
@@ -158,16 +155,16 @@ namespace ElvoVia.Tests
             Start();
 
             Do("tap followus_clicked");
-            Assert.IsType<FollowUs>(Top);
+            Assert.IsType<FollowUs>(Program.Top);
             for (var time = 0; time < 2; time++)
             {
                 Do("tap facebook_clicked", "show");
-                Assert.IsType<Webviews>(Top);
+                Assert.IsType<Webviews>(Program.Top);
                 Assert.Contains("webview: WebView https://www.facebook.com/example.channel/\n", Output);
                 Assert.Contains("label: Label \"Facebook\"\n", Output);
                 Assert.Contains("progress: ProgressBar hidden\n", Output);
                 Do("back");
-                Assert.IsType<FollowUs>(Top);
+                Assert.IsType<FollowUs>(Program.Top);
                 output.GetStringBuilder().Clear();
             }
         }
@@ -189,7 +186,7 @@ namespace ElvoVia.Tests
 
             Do("tap radio_clicked");
             Assert.Contains("alert: Coming soon...:  [Ok]", Output);
-            Assert.IsType<Home>(Top);
+            Assert.IsType<Home>(Program.Top);
         }
 
         [Fact]
@@ -210,7 +207,7 @@ namespace ElvoVia.Tests
             Assert.Contains("share: Mellerio Radio | Share Mellerio Radio with your Friends. | https://play.google.com/store/apps/details?id=com.example.tvapp", Output);
             Do("back");
             Assert.Contains("ad: interstitial", Output);
-            Assert.IsType<Home>(Top);
+            Assert.IsType<Home>(Program.Top);
         }
     }
 }

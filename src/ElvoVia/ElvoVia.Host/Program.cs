@@ -33,12 +33,14 @@ namespace ElvoVia.Host
             while ((line = Console.ReadLine()) != null && Do(line));
         }
 
+        public static Page Top => Application.Current.MainPage.Navigation.ModalStack.LastOrDefault() ?? Application.Current.MainPage;
+
         // Does one command on the page on top; false when it ends the app.
         public static bool Do(string line)
         {
             var words = line.Trim().Split(new[] { ' ' }, 2);
             var arg = words.Length > 1 ? words[1] : "";
-            var page = Application.Current.MainPage.Navigation.ModalStack.LastOrDefault() ?? Application.Current.MainPage;
+            var page = Top;
             switch (words[0])
             {
                 case "tap":
