@@ -103,6 +103,16 @@ namespace ElvoVia.Tests
                 Assert.IsType<Home>(Program.Top);
                 output.GetStringBuilder().Clear();
             }
+
+            // Left paused, the next visit still plays, and its first tap pauses.
+            OpenTv();
+            WaitFor(() => Output.Contains("player: Playing " + Stream));
+            Do("tap PlayClicked", "back");
+            output.GetStringBuilder().Clear();
+            OpenTv();
+            WaitFor(() => Output.Contains("player: Playing " + Stream));
+            Do("tap PlayClicked", "back");
+            Assert.Contains("player: Paused " + Stream, Output);
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace ElvoVia.Pages
     {
         private static string url;
         private static bool check;
-		private static bool isplaying;
+		private bool isplaying;
 		
 		private RootObject todo;
 		private static string applicationVersion;
