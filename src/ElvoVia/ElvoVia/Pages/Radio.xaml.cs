@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.Forms;
 using Plugin.Connectivity;
 using Plugin.Share;
 using Plugin.Share.Abstractions;
