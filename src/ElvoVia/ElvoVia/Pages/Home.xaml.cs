@@ -13,7 +13,7 @@ namespace ElvoVia.Pages
 	{
 		Elvovia stream;
 		Elvovia stream2;
-		RootObject todo;
+		RootObject channelConfig;
 		string title, linktv, linkradio, url, decodedstring;
 		private static string JsonVersion;
 		private static string decodedString, applicationVersion, JsonAppVersion;
@@ -26,23 +26,23 @@ namespace ElvoVia.Pages
             LoadImages();
 			ParsingData();
             applicationVersion = DependencyService.Get<IScreen>().Version.ToString();
-            GetTodoItemsAsync();
+            GetChannelConfigAsync();
 		}
 
-        public async void GetTodoItemsAsync()
+        public async void GetChannelConfigAsync()
 		{
 			try
 			{
 				var httpclient = new HttpClient();
-				var todoJson = await httpclient.GetStringAsync("http://stream.example/xmlstream/decoded/androidenc-channel.json");
+				var channelJson = await httpclient.GetStringAsync("http://stream.example/xmlstream/decoded/androidenc-channel.json");
 
-				todo = JsonConvert.DeserializeObject<RootObject>(todoJson);
+				channelConfig = JsonConvert.DeserializeObject<RootObject>(channelJson);
 
-				JsonAppVersion = todo.stream.elvovia[0].version.ToString();
+				JsonAppVersion = channelConfig.stream.elvovia[0].version.ToString();
                 
 				try
 				{
-					byte[] data = Convert.FromBase64String(todo.stream.elvovia[0].url);
+					byte[] data = Convert.FromBase64String(channelConfig.stream.elvovia[0].url);
 					decodedstring = Encoding.UTF8.GetString(data, 0, data.Length);
 
 					if (decodedstring != null)
@@ -179,9 +179,9 @@ namespace ElvoVia.Pages
 			try
 			{
 				var httpclient = new HttpClient();
-				var todoJson = await httpclient.GetStringAsync("http://stream.example/xmlstream/decoded/androidenc-channel.json");
+				var channelJson = await httpclient.GetStringAsync("http://stream.example/xmlstream/decoded/androidenc-channel.json");
 
-				stream = JsonConvert.DeserializeObject<Elvovia>(todoJson);
+				stream = JsonConvert.DeserializeObject<Elvovia>(channelJson);
 				title = stream.name;
 
 				byte[] data = Convert.FromBase64String(stream.url);

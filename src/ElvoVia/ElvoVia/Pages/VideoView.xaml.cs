@@ -21,7 +21,7 @@ namespace ElvoVia.Pages
         private static bool check;
 		private bool isplaying;
 		
-		private RootObject todo;
+		private RootObject channelConfig;
 		private static string applicationVersion;
 		private static string JsonAppVersion;
 		public string CurrentVersion;
@@ -52,7 +52,7 @@ namespace ElvoVia.Pages
 
 		protected override void OnAppearing()
         {
-			GetTodoItemsAsync();
+			GetChannelConfigAsync();
 			LoadSmartBanner();
 					
 			CrossMediaManager.Current.Play(url, MediaFileType.Video);
@@ -72,19 +72,19 @@ namespace ElvoVia.Pages
 
 		
 
-		public async void GetTodoItemsAsync()
+		public async void GetChannelConfigAsync()
 		{
 			try
 			{
 				var uri = "https://www.streamconfig.example/xmlstream/decoded/androidenc-channel.json";
 				var response = await new HttpClient().GetStringAsync(uri);
 
-				todo = JsonConvert.DeserializeObject<RootObject>(response);
-				JsonAppVersion = todo.stream.elvovia[0].version.ToString();
+				channelConfig = JsonConvert.DeserializeObject<RootObject>(response);
+				JsonAppVersion = channelConfig.stream.elvovia[0].version.ToString();
 
 				try
 				{
-					var encodedDataAsBytes = System.Convert.FromBase64String(todo.stream.elvovia[0].url);
+					var encodedDataAsBytes = System.Convert.FromBase64String(channelConfig.stream.elvovia[0].url);
 					decodedstring = System.Text.Encoding.UTF8.GetString(encodedDataAsBytes, 0, encodedDataAsBytes.Length);
 
 					if(decodedstring != null)
