@@ -185,8 +185,7 @@ namespace ElvoVia.Pages
 				title = stream.name;
 
 				byte[] data = Convert.FromBase64String(stream.url);
-				string decodedText = Encoding.UTF8.GetString(data, 0, data.Length);
-				linktv = decodedText;
+				linktv = Encoding.UTF8.GetString(data, 0, data.Length);
 			}
 
 			catch (Exception)
